@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs in edit mode so the collider is cached outside Play mode too.
+/// </summary>
+[ExecuteInEditMode]
+public class ColliderGizmo : MonoBehaviour {
+
+	private BoxCollider boxCollider;
+	public bool ShowSolid = false;
+
+	void Awake()
+	{
+		boxCollider = GetComponent<BoxCollider>();
+	}
+	
+	void OnDrawGizmos()
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// PlayerPrefs key names. Renaming one orphans the values already saved under it.
+/// </summary>
+public static class Common
+{
+	// 首次进入游戏
+	public static string ST_FirstGame = "FirstGame";
+	// 玩家信息
+	public static string ST_PlayerInfo = "PlayerInfo";
+	// 闯关状态
+	public static string ST_LevelState = "LevelState";
+
+	//角色状态
+	public static string ST_CharacterState = "CharacterState";
+
+	//进入场景
+	public static string ST_StartScene = "StartScene";
+
+	//背景音乐是否打开
+	public static string ST_AudioOn = "AudioOn";
+}

@@ -7,6 +7,8 @@ public partial class CharacterItem : MonoBehaviour
 
     public Image CharacterIcon;
 
+    public GameObject LockImg;
+
     void OnEnable()
     {
         NotificationCenter.GetInstance().RegisterObserver("UnLockCharacter", OnNotificationHandler);

@@ -20,4 +20,12 @@ public static class Common
 
 	//背景音乐是否打开
 	public static string ST_AudioOn = "AudioOn";
+
+	//已创建角色数量, and each one's preset and name under these keys followed by its number
+	public static string ST_CharacterCount = "CharacterCount";
+	public static string ST_CharacterIndex = "CharacterIndex";
+	public static string ST_CharacterName = "CharacterName";
+
+	//当前选择的角色
+	public static string ST_SelectedCharacter = "SelectedCharacter";
 }

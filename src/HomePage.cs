@@ -14,6 +14,9 @@ public partial class HomePage : MonoBehaviour
     public Image RoleTypeIcon;
     public Text LevelNameLabel;
     public Image LevelIcon;
+    public GameObject NoRolePanel;
+    public GameObject ButtonGroup;
+    public GameObject AvatarInfo;
 
     #region private data
     private CharacterSaveData characterSaveData;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Hud : MonoBehaviour
+{
+	public MessageBox messageBox;
+}

@@ -16,5 +16,10 @@ public class ColliderGizmo : MonoBehaviour {
 	
 	void OnDrawGizmos()
 	{
+		Vector3 center = transform.position + boxCollider.center;
+		if (ShowSolid)
+			Gizmos.DrawCube(center, boxCollider.size);
+		else
+			Gizmos.DrawWireCube(center, boxCollider.size);
 	}
 }

@@ -12,14 +12,26 @@ public class WithInSight : Conditional
     public float fieldOfViewAngle;          // The field of view angle of the agent (in degrees).
     public string targetTag;                 // Set target tag to find
     public SharedTransform target;          // The variable to store the target
+    private GameObject[] possibleTargets;    // The tagged objects, kept on awake
 
     public override void OnAwake()
     {
         base.OnAwake();
+        possibleTargets = GameObject.FindGameObjectsWithTag(targetTag);
     }
 
     public override TaskStatus OnUpdate()
     {
-        return base.OnUpdate();
+        // The first target less than half the view angle away from the agent's forward is stored.
+        for (int i = 0; i < possibleTargets.Length; i++)
+        {
+            Vector3 direction = possibleTargets[i].transform.position - transform.position;
+            if (Vector3.Angle(direction, transform.forward) < fieldOfViewAngle * 0.5f)
+            {
+                target.Value = possibleTargets[i].transform;
+                return TaskStatus.Success;
+            }
+        }
+        return TaskStatus.Failure;
     }
 }

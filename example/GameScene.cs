@@ -99,8 +99,9 @@ public class GameScene
         crate.transform.position = new Vector3(2, 0, 3);
         Smoke = crate.AddComponent<ParticleSystem>();
         Light = crate.AddComponent<Light>();
-        Set(crate.AddComponent<DeadBox>(), "smoke", Smoke);
-        Set(crate.GetComponent<DeadBox>(), "mLight", Light);
+        DeadBox deadBox = crate.AddComponent<DeadBox>();
+        Set(deadBox, "smoke", Smoke);
+        Set(deadBox, "mLight", Light);
         crate.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
         Gizmo = crate.AddComponent<ColliderGizmo>();
 

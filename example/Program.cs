@@ -66,8 +66,8 @@ public static class Program
                 case "target":
                     string[] xz = arg.Split(' ');
                     scene.Target.transform.position = new Vector3(float.Parse(xz[0]), 0, float.Parse(xz[1]));
-                    foreach (Task task in scene.Tasks)
-                        if (!tasksAwake)
+                    if (!tasksAwake)
+                        foreach (Task task in scene.Tasks)
                             task.OnAwake();
                     tasksAwake = true;
                     foreach (Task task in scene.Tasks)

@@ -187,9 +187,9 @@ public class ChangeCharacterPanel : MonoBehaviour
 	                }
 	                else
 	                {
-	                    // Ids below Characters.Length count as already owned and can only be
-	                    // selected. Higher ids open creation with the dice enabled.
-	                    if (characterId >= 0 && characterId < Characters.Length)
+	                    // A preset that a saved hero has can only be selected. Others, and every
+	                    // preset while there is no save list, open creation with the dice enabled.
+	                    if (Characters != null && System.Array.Exists(Characters, c => c.CharacterIndex == characterId))
 	                    {
 	                        ShaiZi.interactable = false;
 	                        NameInputField.enabled = false;
@@ -253,19 +253,20 @@ public class ChangeCharacterPanel : MonoBehaviour
 		    // Each saved hero's toggle is unlocked via its CharacterIndex, which must be a valid
 		    // index into CharacterItems.
 		    CharacterItems[Characters[i].CharacterIndex].gameObject.GetComponent<CharacterItem>().UnLockItem();
-            if (i == saveData.CharacterIndex)
+            if (Characters[i].CharacterIndex == saveData.CharacterIndex)
 			{
 				//设置角色列表为选中状态
+				selectCharacter = saveData.CharacterIndex;
 				CharacterItems[Characters[i].CharacterIndex].isOn = true;
 
-			    TypeLabel.text = UnitZ.characterManager.CharacterPresets[i].Name;
-                CharacterPreview.sprite = Sprite.Create(UnitZ.characterManager.CharacterPresets[i].Icon,
-                    new Rect(0, 0, UnitZ.characterManager.CharacterPresets[i].Icon.width, UnitZ.characterManager.CharacterPresets[i].Icon.height),
+			    TypeLabel.text = UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].Name;
+                CharacterPreview.sprite = Sprite.Create(UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].Icon,
+                    new Rect(0, 0, UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].Icon.width, UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].Icon.height),
                     new Vector2(0.5f, 0.5f));
-			    characterTypeIcon.sprite = Sprite.Create(UnitZ.characterManager.CharacterPresets[i].TypeIcon,
-			        new Rect(0, 0, UnitZ.characterManager.CharacterPresets[i].TypeIcon.width, UnitZ.characterManager.CharacterPresets[i].TypeIcon.height),
+			    characterTypeIcon.sprite = Sprite.Create(UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].TypeIcon,
+			        new Rect(0, 0, UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].TypeIcon.width, UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].TypeIcon.height),
 			        new Vector2(0.5f, 0.5f));
-			    infoLabel.text = UnitZ.characterManager.CharacterPresets[i].Description;
+			    infoLabel.text = UnitZ.characterManager.CharacterPresets[saveData.CharacterIndex].Description;
 
 			}
 		}
@@ -352,10 +353,10 @@ public class ChangeCharacterPanel : MonoBehaviour
 				UnitZ.gameManager.Location = BannerLocation.SelectCharacterBack;
 
 			Debuger.Log("select ");
-			// Only saved heroes can be selected. Other indices do nothing.
-			if(selectCharacter >= 0 && selectCharacter < Characters.Length)
+			// Only the saved hero of the chosen preset can be selected. Other presets do nothing.
+			CharacterSaveData saveData = System.Array.Find(Characters, c => c.CharacterIndex == selectCharacter);
+			if(saveData != null)
 			{
-				CharacterSaveData saveData = Characters[selectCharacter];
 				FindObjectOfType<CharacterCreatorCanvas>().SelectCharacter(saveData);
 			}
 		}

@@ -154,6 +154,22 @@ public class JobTests
     }
 
     [Fact]
+    public void SelectViewFindsSavedHeroesByPresetNotByPlaceInTheList()
+    {
+        UnitZ.playerSave.SaveCharacter(new CharacterSaveData { CharacterIndex = 1, PlayerName = "Bob" });
+        UnitZ.playerSave.SaveCharacter(new CharacterSaveData { CharacterIndex = 0, PlayerName = "Ann" });
+        PlayerPrefs.SetString(Common.ST_CharacterState, "000");
+        Restart();
+        scene.Characters.gameObject.SetActive(true);
+        Assert.True(scene.Characters.CharacterItems[1].isOn);
+        Assert.Equal("Archer", scene.Characters.TypeLabel.text);
+        Toggle(0);
+        Assert.True(scene.Characters.Buttons[1].gameObject.activeSelf);
+        scene.Characters.OnButtonClickedHandler("Select");
+        Assert.Equal("Ann", UnitZ.characterManager.SelectedCharacter.PlayerName);
+    }
+
+    [Fact]
     public void UnLockSetsCoinsClearsOnlyThatLockAndStaysUnlocked()
     {
         scene.Characters.gameObject.SetActive(true);

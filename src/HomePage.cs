@@ -34,8 +34,8 @@ public partial class HomePage : MonoBehaviour
         {
             // Only the count matters here; the panel then shows
             // characterManager.SelectedCharacter, not an element of this array.
-            CharacterSaveData[] characteraDatas = UnitZ.playerSave.LoadAllCharacters();
-            if (characteraDatas.Length > 0)
+            CharacterSaveData[] characterDatas = UnitZ.playerSave.LoadAllCharacters();
+            if (characterDatas.Length > 0)
             {
                 HideNoRolePanel();
                 characterSaveData = UnitZ.characterManager.SelectedCharacter;

@@ -52,7 +52,7 @@ public class DataManager : MonoBehaviour
 			if(_audioOn != value)
 			{
 				_audioOn = value;
-				PlayerPrefs.SetInt(Common.ST_AudioOn, value==true?1:0);
+				PlayerPrefs.SetInt(Common.ST_AudioOn, value?1:0);
 				AudioSource[] sources = FindObjectsOfType<AudioSource>();
 				for(int i=0;i<sources.Length;i++)
 				{
@@ -99,7 +99,7 @@ public class DataManager : MonoBehaviour
 			_playerInfo = info;
 
 			//是否开启声音效果
-			AudioOn = (PlayerPrefs.GetInt(Common.ST_AudioOn,1)==1)?true:false;
+			AudioOn = PlayerPrefs.GetInt(Common.ST_AudioOn,1)==1;
 
 		}
 	}
